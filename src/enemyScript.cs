@@ -12,10 +12,7 @@ public class enemyScript : MonoBehaviour
 	
 	public Animator  anim;
 	
-	/// <summary>
-	/// Despite the name this hashes the Attack trigger, so detonation fires Attack.
-	/// </summary>
-	public int jumpHash = Animator.StringToHash("Attack");
+	public int jumpHash = Animator.StringToHash("Jump");
 	
 	public int bendHash = Animator.StringToHash("Bend");
 	
