@@ -47,9 +47,11 @@ public static class Scenes
 
 	static Texture2D Texture (string name, int width = 1024, int height = 768) => new Texture2D { name = name, width = width, height = height };
 
-	static void Body (GameObject character, float radius = 2)
+	static void Body (GameObject body, float radius = 2, bool isTrigger = false)
 	{
-		character.AddComponent<Collider>().radius = radius;
+		Collider collider = body.AddComponent<Collider>();
+		collider.radius = radius;
+		collider.isTrigger = isTrigger;
 	}
 
 	static void StartScreen ()
@@ -133,13 +135,11 @@ public static class Scenes
 		respawn.waypoint2 = Make("waypoint2", wayPoints[1]).transform;
 		respawn.waypoint3 = Make("waypoint3", wayPoints[2]).transform;
 		respawn.waypoint4 = Make("waypoint4", wayPoints[3]).transform;
-		Body(wayPointer, 3);
-		wayPointer.GetComponent<Collider>().isTrigger = true;
+		Body(wayPointer, 3, true);
 
 		GameObject panic = Make("panicZone", panicZone);
 		panic.AddComponent<panicScript>();
-		Body(panic, 3);
-		panic.GetComponent<Collider>().isTrigger = true;
+		Body(panic, 3, true);
 
 		foreach (Vector3 place in innocents) {
 			GameObject innocent = Make("innocent", place, "npc");
@@ -158,8 +158,9 @@ public static class Scenes
 		Make("spawner", new Vector3(-20, 0, -20)).AddComponent<SpawnScript>().bulletCache = targets;
 
 		GameObject item = Make("item", new Vector3(0, 3, -55), "itemColor");
-		item.AddComponent<itemBehaviour>().colorScheme = crowdColors;
-		item.GetComponent<itemBehaviour>().hero = item;
+		itemBehaviour spin = item.AddComponent<itemBehaviour>();
+		spin.colorScheme = crowdColors;
+		spin.hero = item;
 		item.AddComponent<Renderer>().material = crowdColors;
 		Body(item);
 

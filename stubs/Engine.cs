@@ -79,7 +79,8 @@ namespace UnityEngine
 			scenes[scene]();
 		}
 
-		static List<MonoBehaviour> Behaviours () => objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+		static List<MonoBehaviour> Behaviours (bool started) =>
+			objects.SelectMany(o => o.components).OfType<MonoBehaviour>().Where(b => b.started == started).ToList();
 
 		public static void Frame (float deltaTime)
 		{
@@ -88,7 +89,7 @@ namespace UnityEngine
 			Time.time += deltaTime;
 
 			List<MonoBehaviour> fresh;
-			while ((fresh = Behaviours().Where(b => !b.started).ToList()).Count > 0) {
+			while ((fresh = Behaviours(false)).Count > 0) {
 				foreach (MonoBehaviour b in fresh.Where(b => !b.awake)) {
 					b.awake = true;
 					Send(b, "Awake", null);
@@ -99,7 +100,7 @@ namespace UnityEngine
 				}
 			}
 
-			foreach (MonoBehaviour b in Behaviours().Where(b => b.started))
+			foreach (MonoBehaviour b in Behaviours(true))
 				Send(b, "Update", null);
 
 			foreach (Coroutine c in coroutines.ToList()) {
@@ -117,7 +118,7 @@ namespace UnityEngine
 			Triggers();
 
 			gui.Clear();
-			foreach (MonoBehaviour b in Behaviours()) {
+			foreach (MonoBehaviour b in Behaviours(true)) {
 				GUI.color = Color.white;
 				Send(b, "OnGUI", null);
 			}
