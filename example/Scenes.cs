@@ -10,13 +10,13 @@ public static class Scenes
 	/// Where the innocents start; the first one's way to the waypoint at the origin crosses the
 	/// panic zone.
 	/// </summary>
-	public static readonly Vector3[] innocents = { new Vector3(30, 0, 10), new Vector3(-30, 0, 20), new Vector3(10, 0, 30) };
+	static readonly Vector3[] innocents = { new Vector3(30, 0, 10), new Vector3(-30, 0, 20), new Vector3(10, 0, 30) };
 
-	public static readonly Vector3 panicZone = new Vector3(15, 0, 5);
+	static readonly Vector3 panicZone = new Vector3(15, 0, 5);
 
 	public static readonly Vector3[] wayPoints = { new Vector3(40, 0, 40), new Vector3(-40, 0, 40), new Vector3(-40, 0, -40), new Vector3(40, 0, -40) };
 
-	public static readonly Vector3[] vantagePoints = { new Vector3(0, 20, -80), new Vector3(80, 20, 0), new Vector3(-80, 20, 0) };
+	static readonly Vector3[] vantagePoints = { new Vector3(0, 20, -80), new Vector3(80, 20, 0), new Vector3(-80, 20, 0) };
 
 	public const int targets = 3;
 
