@@ -170,7 +170,7 @@ namespace UnityEngine
 		/// </summary>
 		static void Triggers ()
 		{
-			List<Collider> colliders = objects.SelectMany(o => o.components).OfType<Collider>().ToList();
+			List<Collider> colliders = Colliders();
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++) {
@@ -189,6 +189,8 @@ namespace UnityEngine
 			}
 			touching = now;
 		}
+
+		internal static List<Collider> Colliders () => objects.SelectMany(o => o.components).OfType<Collider>().ToList();
 
 		internal static void Send (GameObject target, string method, object value)
 		{

@@ -446,7 +446,7 @@ namespace UnityEngine
 			hitInfo = default(RaycastHit);
 			Vector3 d = direction.normalized;
 			float nearest = maxDistance;
-			foreach (Collider c in Engine.objects.SelectMany(o => o.components).OfType<Collider>().Where(c => !c.isTrigger).ToList()) {
+			foreach (Collider c in Engine.Colliders().Where(c => !c.isTrigger)) {
 				Vector3 toCentre = c.transform.position - origin;
 				float along = Vector3.Dot(toCentre, d);
 				float inside = c.radius * c.radius - (Vector3.Dot(toCentre, toCentre) - along * along);
