@@ -110,12 +110,13 @@ public class TargetEnemyScript : MonoBehaviour
 	
 	
 	/// <summary>
-	/// Damage at or below zero hit points triggers detonation on every later hit as well, since
-	/// nothing stops further calls.
+	/// Damage that brings hit points to zero or below detonates once; later hits do nothing.
 	/// </summary>
 	public virtual void ApplyDamage (float  damage)
 	{
 		
+		if (hitPoints <= 0)
+			return;
 		hitPoints -= damage;
 		if (hitPoints <= 0)
 			Invoke("DelayedDetonate", 0.0f);

@@ -39,9 +39,8 @@ public class cameraShake : MonoBehaviour
 		    x *= magnitude * damper;
 		    y *= magnitude * damper;
 		   
-		    // Offsets accumulate on the current position each frame, so the camera wanders rather
-		    // than shaking about a fixed point; z stays fixed.
-		    transform.position = new Vector3(transform.position.x  +x, transform.position.y +y, originalCamPos.z);
+		    // Offsets are taken from the start position, so the camera shakes about it; z stays fixed.
+		    transform.position = new Vector3(originalCamPos.x  +x, originalCamPos.y +y, originalCamPos.z);
 		   
 			yield return null;
 		}

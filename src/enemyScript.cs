@@ -176,10 +176,12 @@ public class enemyScript : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Any damage that brings hit points to zero or below detonates; later hits call it again.
+	/// Any damage that brings hit points to zero or below detonates; later hits do nothing.
 	/// </summary>
 	public virtual void ApplyDamage (float  damage)
 	{
+		if (hitPoints <= 0)
+			return;
 		hitPoints -= damage;
 		if (hitPoints <= 0)
 			Invoke("DelayedDetonate", 0.0f);

@@ -122,7 +122,12 @@ public class gunScript : MonoBehaviour
 
         GameObject clone2 = default(GameObject);
         GameObject clone3 = default(GameObject);
-        // hitinfo is read even when the raycast missed, so its collider is null on a miss.
+        // A miss hits no collider: nothing is scored or damaged.
+        if (hitinfo.collider == null)
+        {
+            return;
+        }
+
         if (RuntimeServices.EqualityOperator(hitinfo.collider.tag, "targetnpc"))
         {
             killedTargets++;

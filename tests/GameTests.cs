@@ -1,4 +1,6 @@
+using System;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -119,7 +121,12 @@ public class GameTests
 	{
 		gunScript gun = Level();
 		Assert.Equal(10, Engine.gui.Count(g => g.StartsWith("bullet ")));
+		TextWriter console = Console.Out;
+		StringWriter printed = new StringWriter();
+		Console.SetOut(printed);
 		Shoot(new Vector3(0, 500, 0));
+		Console.SetOut(console);
+		Assert.DoesNotContain("Exception", printed.ToString());
 		Assert.Equal(9, gun.remainingBullets);
 		Assert.Equal(9, Engine.gui.Count(g => g.StartsWith("bullet ")));
 		Assert.Contains("Targets Remaining :3", Engine.gui);
