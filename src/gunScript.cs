@@ -52,7 +52,7 @@ public class gunScript : MonoBehaviour
         // shot sound has finished.
         if (Input.GetButtonDown("Fire1") && !audio.isPlaying && remainingBullets > 0)
         {
-            UnityRuntimeServices.Invoke(cam.GetComponent("cameraShake"), "Shake", new object[0] { }, typeof(MonoBehaviour));
+            UnityRuntimeServices.Invoke(cam.GetComponent("cameraShake"), "Shake", new object[0], typeof(MonoBehaviour));
             remainingBullets--;
             audio.Play();
             FireOneShot();
@@ -74,13 +74,13 @@ public class gunScript : MonoBehaviour
     public virtual void gameOverFade()
     {
         passStats();
-        UnityRuntimeServices.Invoke(hero.GetComponent("fadeInOut"), "missionFailed", new object[0] { }, typeof(MonoBehaviour));
+        UnityRuntimeServices.Invoke(hero.GetComponent("fadeInOut"), "missionFailed", new object[0], typeof(MonoBehaviour));
     }
 
     public virtual void gameClearFade()
     {
         passStats();
-        UnityRuntimeServices.Invoke(hero.GetComponent("fadeInOut"), "missionCleared", new object[0] { }, typeof(MonoBehaviour));
+        UnityRuntimeServices.Invoke(hero.GetComponent("fadeInOut"), "missionCleared", new object[0], typeof(MonoBehaviour));
     }
 
     /// <summary>
@@ -89,17 +89,14 @@ public class gunScript : MonoBehaviour
     /// </summary>
     public virtual void OnGUI()
     {
-        int i = default(int);
-        i = 0;
-        i = 1;
-        for (; i <= remainingBullets; i++)
+        for (int i = 1; i <= remainingBullets; i++)
         {
             GUI.DrawTexture(new Rect(Screen.width - 10 * i, Screen.height - 50, 25, 50), bulletTexture, ScaleMode.StretchToFill, true, 10f);
         }
 
         GUI.skin.font = myFont;
-        GUILayout.Label(RuntimeServices.op_Addition("Targets Remaining :", remainingTargets.ToString()), new GUILayoutOption[0] { });
-        GUILayout.Label(RuntimeServices.op_Addition("Killed Innocents :", killedInnocent.ToString()), new GUILayoutOption[0] { });
+        GUILayout.Label(RuntimeServices.op_Addition("Targets Remaining :", remainingTargets.ToString()));
+        GUILayout.Label(RuntimeServices.op_Addition("Killed Innocents :", killedInnocent.ToString()));
     }
 
     /// <summary>
@@ -108,11 +105,11 @@ public class gunScript : MonoBehaviour
     public virtual void FireOneShot()
     {
         Vector3 direction = transform.TransformDirection(Vector3.forward);
-        RaycastHit hitinfo = default(RaycastHit);
+        RaycastHit hitinfo;
         Vector3 playerPosition = transform.position + transform.up;
         int random = UnityEngine.Random.Range(0, 3);
-        GameObject clone = default(GameObject);
-        GameObject hitBullet = default(GameObject);
+        GameObject clone = null;
+        GameObject hitBullet = null;
         if (Physics.Raycast(playerPosition, direction, out hitinfo, 2000f))
         {
             Debug.DrawLine(transform.position, hitinfo.point, Color.cyan);
@@ -120,8 +117,8 @@ public class gunScript : MonoBehaviour
             hitBullet = (GameObject)Instantiate(bulletEntity, hitinfo.point, Quaternion.LookRotation(hitinfo.normal));
         }
 
-        GameObject clone2 = default(GameObject);
-        GameObject clone3 = default(GameObject);
+        GameObject clone2 = null;
+        GameObject clone3 = null;
         // A miss hits no collider: nothing is scored or damaged.
         if (hitinfo.collider == null)
         {
