@@ -117,8 +117,8 @@ public class gunScript : MonoBehaviour
             hitBullet = (GameObject)Instantiate(bulletEntity, hitinfo.point, Quaternion.LookRotation(hitinfo.normal));
         }
 
-        GameObject clone2 = null;
-        GameObject clone3 = null;
+        GameObject innocentText = null;
+        GameObject targetText = null;
         // A miss hits no collider: nothing is scored or damaged.
         if (hitinfo.collider == null)
         {
@@ -137,36 +137,36 @@ public class gunScript : MonoBehaviour
                 scoreDisplay += 500;
             }
 
-            clone3 = (GameObject)Instantiate(textEntity, textDisplay.transform.position, textDisplay.transform.rotation);
+            targetText = (GameObject)Instantiate(textEntity, textDisplay.transform.position, textDisplay.transform.rotation);
             if (random == 0)
             {
-                ((TextMesh)clone3.GetComponent(typeof(TextMesh))).text = "Bingo!";
+                ((TextMesh)targetText.GetComponent(typeof(TextMesh))).text = "Bingo!";
             }
             else if (random == 1)
             {
-                ((TextMesh)clone3.GetComponent(typeof(TextMesh))).text = "Gotcha!";
+                ((TextMesh)targetText.GetComponent(typeof(TextMesh))).text = "Gotcha!";
             }
             else if (random == 2)
             {
-                ((TextMesh)clone3.GetComponent(typeof(TextMesh))).text = "Spot On!";
+                ((TextMesh)targetText.GetComponent(typeof(TextMesh))).text = "Spot On!";
             }
         }
         else if (RuntimeServices.EqualityOperator(hitinfo.collider.tag, "npc"))
         {
             killedInnocent++;
             scoreDisplay -= 100;
-            clone2 = (GameObject)Instantiate(textEntity, textDisplay.transform.position, textDisplay.transform.rotation);
+            innocentText = (GameObject)Instantiate(textEntity, textDisplay.transform.position, textDisplay.transform.rotation);
             if (random == 0)
             {
-                ((TextMesh)clone2.GetComponent(typeof(TextMesh))).text = "Why!?!";
+                ((TextMesh)innocentText.GetComponent(typeof(TextMesh))).text = "Why!?!";
             }
             else if (random == 1)
             {
-                ((TextMesh)clone2.GetComponent(typeof(TextMesh))).text = "Nooo!!!";
+                ((TextMesh)innocentText.GetComponent(typeof(TextMesh))).text = "Nooo!!!";
             }
             else if (random == 2)
             {
-                ((TextMesh)clone2.GetComponent(typeof(TextMesh))).text = "I'll haunt you forthis.";
+                ((TextMesh)innocentText.GetComponent(typeof(TextMesh))).text = "I'll haunt you forthis.";
             }
         }
         else
@@ -189,8 +189,8 @@ public class gunScript : MonoBehaviour
         // harmless here.
         Destroy(clone, 3f);
         Destroy(hitBullet, 3f);
-        Destroy(clone2, 2f);
-        Destroy(clone3, 2f);
+        Destroy(innocentText, 2f);
+        Destroy(targetText, 2f);
     }
 
     /// <summary>
