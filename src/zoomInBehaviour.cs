@@ -40,9 +40,8 @@ public class zoomInBehaviour : MonoBehaviour
 
     public virtual void Update()
     {
-        bool tr = true;
         Screen.lockCursor = true;
-        if (Input.GetKeyDown(KeyCode.Escape) == tr)
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             Application.Quit();
         }
@@ -77,12 +76,12 @@ public class zoomInBehaviour : MonoBehaviour
         // Scrolling forward narrows the field of view one degree per frame down to maxZoom (4);
         // scrolling back widens it up to minZoom (40). The names are inverted relative to the
         // numbers.
-        if (!(Input.GetAxis("Mouse ScrollWheel") <= 0) && zoomScroll != maxZoom && zoom)
+        if (Input.GetAxis("Mouse ScrollWheel") > 0 && zoomScroll != maxZoom && zoom)
         {
             zoomScroll -= 1;
         }
 
-        if (!(Input.GetAxis("Mouse ScrollWheel") >= 0) && zoomScroll != minZoom && zoom)
+        if (Input.GetAxis("Mouse ScrollWheel") < 0 && zoomScroll != minZoom && zoom)
         {
             zoomScroll += 1;
         }
