@@ -41,10 +41,10 @@ public class textRenderer : MonoBehaviour
         // Each unused bullet adds 400 on the results screen; with 3 left, a 900 score shows 2100.
         score += bullets * 400;
         Timer = RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(scripter.gameObject.GetComponent("globalVariablesScript"), "Timer"));
-        ((TextMesh)textKillTarget.GetComponent(typeof(TextMesh))).text = RuntimeServices.op_Addition("Targets Found :", targets.ToString());
-        ((TextMesh)textKillInnocent.GetComponent(typeof(TextMesh))).text = RuntimeServices.op_Addition("Innocents Killed :", innocents.ToString());
-        ((TextMesh)textBulletRemain.GetComponent(typeof(TextMesh))).text = RuntimeServices.op_Addition("Bullets Remaining :", bullets.ToString());
-        ((TextMesh)textScore.GetComponent(typeof(TextMesh))).text = RuntimeServices.op_Addition("Score :", score.ToString());
+        textKillTarget.text = RuntimeServices.op_Addition("Targets Found :", targets.ToString());
+        textKillInnocent.text = RuntimeServices.op_Addition("Innocents Killed :", innocents.ToString());
+        textBulletRemain.text = RuntimeServices.op_Addition("Bullets Remaining :", bullets.ToString());
+        textScore.text = RuntimeServices.op_Addition("Score :", score.ToString());
     }
 
     public virtual void Update()
@@ -53,7 +53,7 @@ public class textRenderer : MonoBehaviour
         // padding.
         min = (int)(Timer / 60);
         sec = (int)(Timer % 60);
-        ((TextMesh)textTime.GetComponent(typeof(TextMesh))).text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Elapsed Time : ", min.ToString()), " : "), sec.ToString());
+        textTime.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Elapsed Time : ", min.ToString()), " : "), sec.ToString());
     }
 
     public virtual void Main()
